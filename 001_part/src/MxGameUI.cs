@@ -139,6 +139,7 @@ public class MxGameUI : MonoBehaviour
 	{
 		MxAudioManager.PlaySound("button");
 		ShowPauseUI(false);
+		m_scriptGame.ResumeGame();
 	}
 	
 	public void OnReplay(MxButton btn)

@@ -76,10 +76,10 @@ public class MxSelectUI : MonoBehaviour
 	//--------------------------------------
 	//　普通のモード
 	//--------------------------------------
-	public void OnHardMode (MxButton btn)
+	public void OnNormalMode (MxButton btn)
 	{
 		MxAudioManager.PlaySound("button");
-		// Stores "medium"; Start attaches this handler to the Hard button.
+		// Stores "medium"; Start attaches this handler to the Normal button.
 		PlayerPrefs.SetString("difficult" , "medium");
 		Application.LoadLevel("GamePlay");
 	}
@@ -91,10 +91,10 @@ public class MxSelectUI : MonoBehaviour
 	//	Output	: N/A
 	//	Return	: N/A
 	//--------------------------------------
-	public void OnNormalMode (MxButton btn)
+	public void OnHardMode (MxButton btn)
 	{
 		MxAudioManager.PlaySound("button");
-		// Stores "hard"; Start attaches this handler to the Normal button.
+		// Stores "hard"; Start attaches this handler to the Hard button.
 		PlayerPrefs.SetString("difficult" , "hard");
 		Application.LoadLevel("GamePlay");
 	}
