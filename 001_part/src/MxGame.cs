@@ -18,6 +18,7 @@ public class MxGame : MonoBehaviour
 	private exSprite m_sprNum2;
 	
 	//GameState//
+	public const int STATE_PLAY = 0;
 	public int maxScore = 7;
 	private int m_gameState = -1;
 	public int ScoreAI { get { return m_scoreAI; } }
