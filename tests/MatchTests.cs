@@ -81,12 +81,13 @@ public class MatchTests
 		Play.Match();
 		Play.Run("wait 2");
 		float[] t_zs = { 5.2f, 3f, -0.3f, 1f };
-		for (int i = 0; i < 8; i++)
+		// Twice round: a glow that has blinked can start again.
+		for (int i = 0; i < 16; i++)
 		{
-			Play.Run("collide Wall " + (i < 4 ? "0.5 " : "2 ") + t_zs[i % 4], "wait 0.05");
-			Assert.Equal(new[] { s_borders[i] }, s_borders.Where(p_name => Play.Alpha(p_name) > 0));
+			Play.Run("collide Wall " + (i % 8 < 4 ? "0.5 " : "2 ") + t_zs[i % 4], "wait 0.05");
+			Assert.Equal(new[] { s_borders[i % 8] }, s_borders.Where(p_name => Play.Alpha(p_name) > 0));
 			Play.Run("wait 0.5");
-			Assert.Equal(0, Play.Alpha(s_borders[i]));
+			Assert.Equal(0, Play.Alpha(s_borders[i % 8]));
 		}
 	}
 
