@@ -132,11 +132,12 @@ public class MatchTests
 	}
 
 	[Fact]
-	public void GameOverAtMaxScoreShowsTheLoseTitleAndOneInterstitial()
+	public void GameOverAtMaxScoreShowsTheLoseTitleAndOneInterstitialAndBackDoesNotPauseIt()
 	{
 		Play.Match();
 		Play.Run("wait 2");
 		for (int i = 0; i < 7; i++) Play.Run("trigger CubeAI", "wait 5");
+		Play.Run("back", "wait 0.2");
 		Assert.Equal(3, Play.Game.GameState);
 		Assert.Equal(1, Play.Count("PlayOneShot lose"));
 		Assert.True(Play.Active("Back") && Play.Active("BtnMenu") && Play.Active("BtnReplay") && Play.Active("TitleLose"));
@@ -177,12 +178,16 @@ public class MatchTests
 	}
 
 	[Fact]
-	public void BackKeyPausesAndResumeGoesOnWithTheSavedVelocityAfterTheCountdown()
+	public void BackKeyPausesOnlyInPlayAndResumeGoesOnWithTheSavedVelocityAfterTheCountdown()
 	{
 		Play.Match();
-		Play.Run("wait 2");
+		Play.Run("back", "wait 2");
+		Assert.False(Play.Active("TitlePause"));
+		Assert.Equal(0, Play.Game.GameState);
+		int t_clicks = Play.Count("PlayOneShot button");
 		Play.Ball.rigidbody.velocity = new Vector3(1, 0, 0.5f);
 		Play.Run("back", "wait 0.3");
+		Assert.Equal(t_clicks + 1, Play.Count("PlayOneShot button"));
 		Assert.True(Play.Active("TitlePause") && Play.Active("BtnResume"));
 		Vector3 t_at = Play.Ball.transform.position;
 		Play.Run("down BtnResume", "up BtnResume", "wait 0.3");

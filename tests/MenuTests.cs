@@ -114,7 +114,9 @@ public class MenuTests
 		MxAudioManager.SetSoundVolume(0.25f);
 		MxAudioManager.MuteMusic();
 		MxAudioManager.MuteSound();
-		Assert.True(t_music[0].volume == 0 && t_sound[1].volume == 0);
+		MxAudioManager.PlayMusic("bgm", 1);
+		MxAudioManager.PlaySound("hit", 3);
+		Assert.True(t_music[0].volume == 0 && t_sound[1].volume == 0 && t_music[1].volume == 0 && t_sound[3].volume == 0);
 		MxAudioManager.UnMuteMusic();
 		MxAudioManager.UnMuteSound();
 		Assert.True(t_music[0].volume == 0.5f && t_sound[1].volume == 0.25f);

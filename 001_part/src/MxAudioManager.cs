@@ -49,6 +49,9 @@ public class MxAudioManager : MonoBehaviour
 		#region VOLUME OF SOUND and MUSIC
 		public	static	float	VolumeMusic = 1.0f;
 		public	static	float	VolumeSound = 1.0f;
+		// What setMusicVol and setSoundVol last gave every source, muted or not; a new source joins at it.
+		float	m_musicVolume = VolumeMusic;
+		float	m_soundVolume = VolumeSound;
 		#endregion
 		#region PUBLIC STATIC SECTIONS
 		public	static	MxAudioManager	Instance
@@ -202,11 +205,11 @@ public class MxAudioManager : MonoBehaviour
 												
 												if (isMusic)
 												{
-														source.volume = VolumeMusic;
+														source.volume = m_musicVolume;
 												}
 												else
 												{
-														source.volume = VolumeSound;
+														source.volume = m_soundVolume;
 												}
 										}
 								}
@@ -275,6 +278,7 @@ public class MxAudioManager : MonoBehaviour
 		
 		void setSoundVol(float volume)
 		{
+			m_soundVolume = volume;
 			foreach (AudioSource source in m_soundSource)
 				{
 						source.volume = volume;
@@ -316,6 +320,7 @@ public class MxAudioManager : MonoBehaviour
 		
 		void setMusicVol(float volume)
 		{
+			m_musicVolume = volume;
 			foreach (AudioSource source in m_musicSource)
 				{
 						source.volume = volume;

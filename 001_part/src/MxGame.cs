@@ -25,7 +25,7 @@ public class MxGame : MonoBehaviour
 	public int ScorePlayer { get { return m_scorePlayer; } }
 	public int GameState { get { return m_gameState; } }
 	
-	//Prefab players//
+	//Prefab players; Start swaps each for its instance in the scene//
 	public GameObject goAI;
 	public GameObject goPlayer;
 	
@@ -100,8 +100,8 @@ public class MxGame : MonoBehaviour
 		m_RBFade = GameObject.Find("BorderRB1Glow").GetComponent<MXBorderFade>();
 		m_RLFade = GameObject.Find("BorderRL1Glow").GetComponent<MXBorderFade>();
 
-		Instantiate (goPlayer, new Vector3 (1.20173f, -0.6114149f, 0.06867553f), Quaternion.identity);
-		Instantiate (goAI, new Vector3 (1.20173f, -0.6114149f, 4.753047f), Quaternion.identity);
+		goPlayer = Instantiate (goPlayer, new Vector3 (1.20173f, -0.6114149f, 0.06867553f), Quaternion.identity) as GameObject;
+		goAI = Instantiate (goAI, new Vector3 (1.20173f, -0.6114149f, 4.753047f), Quaternion.identity) as GameObject;
 		
 		StartTime ();
 	}
@@ -115,7 +115,7 @@ public class MxGame : MonoBehaviour
 			MxAudioManager.PlaySound ("button");
 			if (m_gameState == 0) {
 				this.PauseGame ();
-				GameObject.Find ("GUI").GetComponent<MxGameUI>().OnPause(null);
+				GameObject.Find ("GUI").GetComponent<MxGameUI>().ShowPauseUI(true);
 			}
 			
 		}

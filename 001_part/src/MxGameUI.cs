@@ -73,10 +73,10 @@ public class MxGameUI : MonoBehaviour
 	{
 		if(Application.platform == RuntimePlatform.Android)
 		{
-			if (Input.GetKeyDown (KeyCode.Escape))
+			if (Input.GetKeyDown (KeyCode.Escape) && m_scriptGame.GameState == MxGame.STATE_PLAY)
 			{
-				// The Android back key acts like the pause button, and since the handler ignores
-				// its argument, null is passed.
+				// The Android back key acts like the pause button, only in play as MxGame's own
+				// handler; since the handler ignores its argument, null is passed.
 				OnPause(null);
 			}
 		}
