@@ -26,7 +26,7 @@ public class MxAIController : MonoBehaviour
 	
 		public void Update ()
 		{
-				if (m_scriptGame.GameState == 0) {
+				if (m_scriptGame.GameState == MxGame.STATE_PLAY) {
 						float tzDest;
 						float txDest;
 			

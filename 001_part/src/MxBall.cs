@@ -36,7 +36,7 @@ public class MxBall : MonoBehaviour
 	
 		public void Update ()
 		{
-				if (m_scriptGame.GameState == 0) {
+				if (m_scriptGame.GameState == MxGame.STATE_PLAY) {
 						if (m_ai) {
 								m_scriptGame.AddAiGoal ();
 								this.rigidbody.velocity = new Vector3 (0.0f, 0.0f, 0.0f);

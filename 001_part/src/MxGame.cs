@@ -113,7 +113,7 @@ public class MxGame : MonoBehaviour
 		if (Application.platform == RuntimePlatform.Android
 		    && Input.GetKeyDown (KeyCode.Escape)) {
 			MxAudioManager.PlaySound ("button");
-			if (m_gameState == 0) {
+			if (m_gameState == STATE_PLAY) {
 				this.PauseGame ();
 				GameObject.Find ("GUI").GetComponent<MxGameUI>().ShowPauseUI(true);
 			}
@@ -130,7 +130,7 @@ public class MxGame : MonoBehaviour
 			else
 			{
 				m_goTime.SetActive(false);
-				m_gameState = 0;
+				m_gameState = STATE_PLAY;
 				Input.ResetInputAxes();
 				if (m_paused) {
 					m_paused = false;
