@@ -9,7 +9,7 @@ public class AdmobInterstitial : MonoBehaviour {
 	private static AndroidJavaObject jo;
 	[NonSerialized]
 	private static int iTime;
-	public bool bol_ = true;
+	public bool isWaitingToShow = true;
 
 	[NonSerialized]
 	public static string InterUnit_Id = "YOUR_ADMOB_INTERSTITIAL_UNIT_ID";
@@ -21,8 +21,8 @@ public class AdmobInterstitial : MonoBehaviour {
 	}
 
 	void Update () {
-		if( jo.Call<bool>("isInterstitialLoaded") && bol_) {
-			bol_ = false;
+		if( jo.Call<bool>("isInterstitialLoaded") && isWaitingToShow) {
+			isWaitingToShow = false;
 			jo.Call("displayInterstitial");
 		}
 	}
