@@ -111,8 +111,7 @@ public class MxAudioManager : MonoBehaviour
 		{
 				for (int i = 0; i < names.Length; i++)
 				{
-						string name = names[i];
-						Load(name);
+						Load(names[i]);
 				}
 		}
 		
